@@ -1,0 +1,6 @@
+namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.ServiceInterface
+{
+    public class SwmCoaxialInputResourceQualifier : SwmInputResourceQualifier
+    {
+    }
+}
