@@ -1,5 +1,3 @@
-using System.IO;
-using System.Xml.Serialization;
 using Agilent.B1500.Instrumentation.Models.DalroVik.Intrinsics;
 using Xunit;
 
@@ -12,7 +10,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.Tests
         [Fact]
         public void MockupBuildsDefaultFrameAndUserFileWins()
         {
-            ConfigDirectory folders = TestFolders.Create();
+            ConfigDirectory folders = TestMatrix.Folders();
             MatrixConfiguration config = new MatrixConfiguration();
             config.Mockup(folders);
 
@@ -22,8 +20,8 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.Tests
             Assert.Equal(14, config.InputPorts.Count);
 
             Module none = Module.NoModule;
-            TestFolders.WriteFrame(folders.CommonPath, new MainFrameConfiguration(MainFrame.B2200A, new Module[] { Module.B2210A, none, none, none }));
-            TestFolders.WriteFrame(folders.UserPath, new MainFrameConfiguration(MainFrame.B2200A, new Module[] { Module.B2210A, Module.B2210A, none, none }));
+            TestMatrix.WriteFrame(folders.CommonPath, new MainFrameConfiguration(MainFrame.B2200A, new Module[] { Module.B2210A, none, none, none }));
+            TestMatrix.WriteFrame(folders.UserPath, new MainFrameConfiguration(MainFrame.B2200A, new Module[] { Module.B2210A, Module.B2210A, none, none }));
             config.Mockup(folders);
 
             Assert.Equal(24, config.OutputPorts.Count);
