@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Agilent.B1500.Instrumentation.Bus;
+using Agilent.B1500.Instrumentation.Models.Generic.Primitives.ServiceInterface;
 
 namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.Tests
 {
@@ -26,10 +27,40 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.Tests
         /// <summary>Configured at the given GPIB address; 22 is the simulated matrix's.</summary>
         public static MatrixConfiguration Configure(int address, ConfigDirectory folders = null)
         {
-            MatrixConfiguration config = new MatrixConfiguration();
+            MatrixConfiguration config = WithResources(new MatrixConfiguration());
             config.SetQueryGpibAddress(() => address);
             config.Configure(new BusConfiguration(), folders ?? Folders());
             return config;
+        }
+
+        /// <summary>Online, with the host's system resources SMU1:HR, SMU2:HR and CMU1:MF.</summary>
+        public static MatrixConfiguration WithResources(MatrixConfiguration config)
+        {
+            config.SetQueryResourceSet(delegate
+            {
+                ResourceDescriptorSet set = new ResourceDescriptorSet();
+                foreach (string name in new string[] { "SMU1:HR", "SMU2:HR", "CMU1:MF" })
+                {
+                    set.Add(new ResourceDescriptor(name));
+                }
+                return set;
+            });
+            return config;
+        }
+
+        public static string Routes(MatrixConfiguration config)
+        {
+            QueryStatusSetup status = new QueryStatusSetup(config.Mcio);
+            status.Dispatch();
+            return status.Result.ToString();
+        }
+
+        public static T RoundTrip<T>(T value)
+        {
+            XmlSerializer xs = new XmlSerializer(typeof(T));
+            StringWriter text = new StringWriter();
+            xs.Serialize(text, value);
+            return (T)xs.Deserialize(new StringReader(text.ToString()));
         }
 
         public static MatrixConfiguration Offline()
