@@ -25,7 +25,8 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Intrinsics
 
         public static string GetCompenCFile(MainFrame frame, DutInterface dutInterface, Cable cable)
         {
-            string directory = Path.GetDirectoryName(typeof(CmuCompensationTemplateProvider).Assembly.Location);
+            // CodeBase names where the assembly was loaded from, also when the host shadow-copies it.
+            string directory = Path.GetDirectoryName(new Uri(typeof(CmuCompensationTemplateProvider).Assembly.CodeBase).LocalPath);
             string name = String.Format("{0}_{1}_{2}.txt", frame.ModelName, dutInterface.ModelName, cable.ModelName);
             return Path.Combine(Path.Combine(directory, "Compensation"), name);
         }
