@@ -22,11 +22,6 @@ namespace Agilent.B1500.DataModels
         {
             get { return name; }
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public interface IDescriptorSet
