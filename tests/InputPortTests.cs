@@ -73,9 +73,9 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives.Tests
             Assert.Equal(3, ports.CurrentDscrs[1].PortNumber);
             Assert.Equal("SMU1:HR", ports.VerifyDescriptor(new SwmInputDescriptor(1, "SMU1:HR")).Name);
             Assert.Throws<ArgumentException>(() => ports.VerifyDescriptor(new SwmInputDescriptor(1, "IN1")));
-            SwmInputDescriptorSet shared = ports.GetSharedPaths(new SwmInputDescriptor(12));
+            SwmInputDescriptorSet shared = ports.GetSharedPaths(new SwmInputDescriptor(11));
             Assert.Equal(2, shared.Count);
-            Assert.Equal(11, shared[0].PortNumber);
+            Assert.Equal(12, shared[1].PortNumber);
             Assert.Equal(0, ports.GetSharedPaths(In1).Count);
         }
 
