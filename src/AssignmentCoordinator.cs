@@ -98,15 +98,13 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
                 AssertValidNameForUserdefinedResource(name);
             }
 
-            // The port's old entry is dropped before the uniqueness check, so assigning a port the
-            // name it already holds succeeds instead of counting as a duplicate.
+            // The uniqueness check passes over the port's own entry, so assigning a port the name
+            // it already holds succeeds, and a refused reassignment keeps the previous name.
+            AssertUniqueName(port, name);
             if (assignment.Contains(port) == true)
             {
                 assignment.Remove(port);
             }
-            // If this throws, the port has already lost its previous name, so a failed
-            // reassignment leaves the port unassigned.
-            AssertUniqueName(name);
             assignment.Add(port, name);
         }
         
@@ -119,7 +117,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             assignment.Remove(port);
         }
         
-        private void AssertUniqueName(string name)
+        private void AssertUniqueName(SwmInputDescriptor target, string name)
         {
             // Input ports are numbered from 1 to InputPortCount inclusive; a resource may not
             // reuse any of their names.
@@ -133,7 +131,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             }
             foreach (SwmInputDescriptor inDscr in assignment.Keys)
             {
-                if ((string)assignment[inDscr] == name)
+                if (inDscr.Equals(target) == false && (string)assignment[inDscr] == name)
                 {
                     throw new DuplicateAssignmentException(name);
                 }
