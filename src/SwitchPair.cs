@@ -58,9 +58,8 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
         public override int GetHashCode()
         {
-            // Uses the object hash, which breaks the Equals contract; any hashed collection would
-            // treat equal pairs as different.
-            return base.GetHashCode();
+            // Built from the same port number and output that Equals compares.
+            return this.Input.PortNumber ^ (this.Output << 16);
         }
 
         #region ICloneable Members
