@@ -236,17 +236,13 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		
 		private static void	WriteFile(string path, byte[] context)
 		{
-			try
+			// Append mode adds after any existing content; GetTempFileName creates the file
+			// empty.
+			using (FileStream f = new FileStream(path,	FileMode.Append))
 			{
-				// Append mode adds after any existing content; GetTempFileName creates the file
-				// empty.
-				using (FileStream f = new FileStream(path,	FileMode.Append))
-				{
-					BinaryWriter writer = new BinaryWriter(f);
-					writer.Write(context);
-				}
+				BinaryWriter writer = new BinaryWriter(f);
+				writer.Write(context);
 			}
-			catch (Exception) {	}
 		}
 
 		private	static double VerifyLength(double	length)

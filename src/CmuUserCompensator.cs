@@ -143,15 +143,11 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		
 		private static void	WriteFile(string path, byte[] context)
 		{
-			try
+			using (FileStream f = new FileStream(path, FileMode.Append))
 			{
-				using (FileStream f = new FileStream(path, FileMode.Append))
-				{
-					BinaryWriter writer = new BinaryWriter(f);
-					writer.Write(context);
-				}
+				BinaryWriter writer = new BinaryWriter(f);
+				writer.Write(context);
 			}
-			catch (Exception) {	}
 		}
 	}
 }
