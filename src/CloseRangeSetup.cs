@@ -20,10 +20,10 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             // AddClosingPort. For example, a master with 1..5 closes 1, 3 and 5.
             AssertInputPortToOutputPortValidity(input, from);
             AssertInputPortToOutputPortValidity(input, to);
-            CreateSwithPairColletion();
+            CreateSwitchPairCollection();
         }
         
-        private void CreateSwithPairColletion()
+        private void CreateSwitchPairCollection()
         {
             for (int i = from; i <= to; i += 1)
             {

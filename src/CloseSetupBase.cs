@@ -9,14 +9,14 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
     public abstract class CloseSetupBase : MatrixSetup
     {
         private SwitchPairCollection closing;
-        private SwitchPairCollection openning;
+        private SwitchPairCollection opening;
         private SequenceRule rule;
         protected CloseSetupBase(IMatrixSetupContext context, SequenceRule rule) : base(context)
         {
             Verify.NotNull(rule);
             this.rule = rule;
             closing = new SwitchPairCollection();
-            openning = new SwitchPairCollection();
+            opening = new SwitchPairCollection();
         }
         
         /// <summary>
@@ -35,7 +35,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
                     // A pair that is already closed is not opened again.
                     if (!(will.Equals(pair)))
                     {
-                        openning.Add(will);
+                        opening.Add(will);
                     }
                 }
                 // A master also occupies output+1; for example, a master on output 3 also
@@ -47,13 +47,13 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
                     {
                         if (!(will.Equals(pair)))
                         {
-                            openning.Add(will);
+                            opening.Add(will);
                         }
                     }
                 }
             }
             // The rule decides the order in which opening and closing happen.
-            new PrimitiveSequencialCloseSetup(context.Configuration.Mcio, rule, openning, closing).Dispatch();
+            new PrimitiveSequencialCloseSetup(context.Configuration.Mcio, rule, opening, closing).Dispatch();
         }
 
         /// <summary>added to closing if valid</summary>

@@ -141,7 +141,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
             // A map taken from a matrix with a different port layout is ignored apart from the
             // coupling write.
-            if (IsCorrespoindingToCurrentMatrix(map))
+            if (IsCorrespondingToCurrentMatrix(map))
             {
                 foreach (InputPortData item in map.Map)
                 {
@@ -458,7 +458,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
         //--------------------------------------------------------------------------------
 
-        private bool IsCorrespoindingToCurrentMatrix(MatrixResourceMap map)
+        private bool IsCorrespondingToCurrentMatrix(MatrixResourceMap map)
         {
             //  Validate every input port.
             foreach (InputPortData item in map.Map)

@@ -47,7 +47,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		/// accessors and NotifyMainFrameChanged lock on it.
 		/// </summary>
 		private event EventHandler mainFrameChanged =
-			new EventHandler(MainFrameChanedFallBack);
+			new EventHandler(MainFrameChangedFallback);
 
 		// AutoMarshalByRef 用　委譲オブジェクト
 
@@ -77,7 +77,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		private SaveAsMachineProfile saveAsMachineProfile = 
 			new SaveAsMachineProfile(FallbackForSaveAsMachineProfile);
 		private QueryGpibAddress queryGpibAddress = 
-			new QueryGpibAddress(FallbackForGetGpibAdddress);
+			new QueryGpibAddress(FallbackForGetGpibAddress);
 		private SaveGpibAddress saveGpibAddress = 
 			new SaveGpibAddress(FallbackForSaveGpibAddress);
 
@@ -461,7 +461,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		{
 			this.queryGpibAddress = (value != null ? 
 				value : 
-				new QueryGpibAddress(FallbackForGetGpibAdddress) );
+				new QueryGpibAddress(FallbackForGetGpibAddress) );
 		}
 		
 		public void SetSaveGpibAddress(SaveGpibAddress value)
@@ -601,7 +601,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		private static CmuCompensation FallbackQueryCmuCompensation()
 		{ return new CmuCompensation(); }
 
-		private static int FallbackForGetGpibAdddress()
+		private static int FallbackForGetGpibAddress()
 		{ return 0; }
 
 		private static void FallbackForSaveGpibAddress(int address)
@@ -611,7 +611,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
         {}
 
 
-		private static void MainFrameChanedFallBack(object obj, EventArgs args )
+		private static void MainFrameChangedFallback(object obj, EventArgs args )
 		{}
 
 		// 全場合にて必要

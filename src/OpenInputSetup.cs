@@ -17,10 +17,10 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
             AssertInputPortValidity(input);
 
-            CreateSwithPairColletion();
+            CreateSwitchPairCollection();
         }
 
-        private void CreateSwithPairColletion()
+        private void CreateSwitchPairCollection()
         {
             // The pairs are fixed at construction, so a change in port count afterwards is not
             // reflected.

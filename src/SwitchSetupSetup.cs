@@ -32,10 +32,10 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
                 AssertInputPortToOutputPortValidity(input, port);
             }
 
-            CreateSwithPairColletion();
+            CreateSwitchPairCollection();
         }
 
-        private void CreateSwithPairColletion()
+        private void CreateSwitchPairCollection()
         {
             foreach (int port in outputs)
             {
