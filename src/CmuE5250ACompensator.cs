@@ -28,7 +28,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		private	double len_usrtrx = 0.0;
 		private	double len_usrcoax = 0.0;
 		private	string path	= string.Empty;
-		private	byte[] byteContext = new byte[0];
+		private	byte[] byteContent = new byte[0];
 
 		// constructor
 		public CmuE5250ACompensator() : base() { }
@@ -47,10 +47,10 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				if (val != string.Empty)
 				{
 					// configuration file contents copy	to byte	content
-					byteContext	= ReadFile(val);
+					byteContent	= ReadFile(val);
 				}
 				else
-					byteContext	= new byte[0];
+					byteContent	= new byte[0];
 
 				// Path is stored only after the read succeeds, so a failing file leaves the
 				// previous path in place.
@@ -131,9 +131,9 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
 		public byte[] ByteContent
 		{
-			get	{ return byteContext; }
+			get	{ return byteContent; }
 			// Null is replaced by an empty array so Setup and WriteFile never see null.
-			set	{ byteContext = (value == null)	? new byte[0] : value; }
+			set	{ byteContent = (value == null)	? new byte[0] : value; }
 		}
 
 		// CmuCompensator override members
@@ -156,7 +156,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 					tempFileName	= System.IO.Path.GetTempFileName();
 
 					// byte content copy to temp file
-					WriteFile(tempFileName,	byteContext);
+					WriteFile(tempFileName,	byteContent);
 					if (CompensationLibraryWrapper.AgE5250A_SetCompenCFile(tempFileName) == false)
 					{
 						throw new FailToReadCompensationFileException(path);
@@ -234,14 +234,14 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 			}
 		}
 		
-		private static void	WriteFile(string path, byte[] context)
+		private static void	WriteFile(string path, byte[] content)
 		{
 			// Append mode adds after any existing content; GetTempFileName creates the file
 			// empty.
 			using (FileStream f = new FileStream(path,	FileMode.Append))
 			{
 				BinaryWriter writer = new BinaryWriter(f);
-				writer.Write(context);
+				writer.Write(content);
 			}
 		}
 

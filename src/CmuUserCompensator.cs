@@ -17,7 +17,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 	{
 		// properties
 		private	string path	= string.Empty;
-		private	byte[] byteContext = new byte[0];
+		private	byte[] byteContent = new byte[0];
 
 		// constructor
 		public CmuUserCompensator() : base() { }
@@ -38,7 +38,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				}
 
 				// configuration file contents copy	to byte	content
-				byteContext	= ReadFile(val);
+				byteContent	= ReadFile(val);
 				this.path = val;
 			}
 		}
@@ -51,8 +51,8 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
 		public byte[] ByteContent
 		{
-			get	{ return byteContext; }
-			set	{ byteContext = (value == null)	? new byte[0] : value; }
+			get	{ return byteContent; }
+			set	{ byteContent = (value == null)	? new byte[0] : value; }
 		}
 
 		// CmuCompensator override members
@@ -68,7 +68,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				tempFileName = System.IO.Path.GetTempFileName();
 
 				// byte content copy to temp file
-				WriteFile(tempFileName,	byteContext);
+				WriteFile(tempFileName,	byteContent);
 
 				if (CompensationLibraryWrapper.DalroVik_SetCompenCFile(tempFileName) == false)
 				{
@@ -141,12 +141,12 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 			}
 		}
 		
-		private static void	WriteFile(string path, byte[] context)
+		private static void	WriteFile(string path, byte[] content)
 		{
 			using (FileStream f = new FileStream(path, FileMode.Append))
 			{
 				BinaryWriter writer = new BinaryWriter(f);
-				writer.Write(context);
+				writer.Write(content);
 			}
 		}
 	}
