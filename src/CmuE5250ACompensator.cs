@@ -17,16 +17,16 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 	public class CmuE5250ACompensator : CmuCompensator, ICmuE5250ACompensator
 	{
 		// candidates
-		private	static readonly	QualifiedDouble[] len_hptrx_candidates = { new QualifiedDouble(1.5), new QualifiedDouble(3.0) };
+		private	static readonly	QualifiedDouble[] triaxialLengthCandidates = { new QualifiedDouble(1.5), new QualifiedDouble(3.0) };
 		/// <summary>
 		/// Same candidate list backs both user triaxial and user coaxial lengths.
 		/// </summary>
-		private	static readonly	QualifiedDouble[] len_usr_candidates = { new	QualifiedDouble(0.0), new QualifiedDouble(1.5), new QualifiedDouble(3.0),	new QualifiedDouble(4.0) };
+		private	static readonly	QualifiedDouble[] userLengthCandidates = { new	QualifiedDouble(0.0), new QualifiedDouble(1.5), new QualifiedDouble(3.0),	new QualifiedDouble(4.0) };
 
 		// properties
-		private	double len_hptrx = 1.0;
-		private	double len_usrtrx = 0.0;
-		private	double len_usrcoax = 0.0;
+		private	double triaxialLength = 1.0;
+		private	double userTriaxialLength = 0.0;
+		private	double userCoaxialLength = 0.0;
 		private	string path	= string.Empty;
 		private	byte[] byteContent = new byte[0];
 
@@ -62,42 +62,42 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		[XmlIgnore]
 		public IQualifiedDouble TriaxialLength
 		{
-			get	{ return new QualifiedDouble(this.len_hptrx); }
+			get	{ return new QualifiedDouble(this.triaxialLength); }
 			// Negative lengths are clamped to zero by VerifyLength, e.g. -1.5 is stored as 0.0;
 			// the candidate list is not enforced here.
-			set	{ this.len_hptrx = VerifyLength(value.Value); }
+			set	{ this.triaxialLength = VerifyLength(value.Value); }
 		}
 
 		[XmlIgnore]
 		public IQualifiedDouble[] TriaxialLengths
 		{
-			get	{ return len_hptrx_candidates; }
+			get	{ return triaxialLengthCandidates; }
 		}
 
 		[XmlIgnore]
 		public IQualifiedDouble UserTriaxialLength
 		{
-			get	{ return new QualifiedDouble(this.len_usrtrx); }
-			set	{ this.len_usrtrx = VerifyLength(value.Value); }
+			get	{ return new QualifiedDouble(this.userTriaxialLength); }
+			set	{ this.userTriaxialLength = VerifyLength(value.Value); }
 		}
 		
 		[XmlIgnore]
 		public IQualifiedDouble[] UserTriaxialLengths
 		{
-			get	{ return len_usr_candidates; }
+			get	{ return userLengthCandidates; }
 		}
 		
 		[XmlIgnore]
 		public IQualifiedDouble UserCoaxialLength
 		{
-			get	{ return new QualifiedDouble(this.len_usrcoax); }
-			set	{ this.len_usrcoax = VerifyLength(value.Value); }
+			get	{ return new QualifiedDouble(this.userCoaxialLength); }
+			set	{ this.userCoaxialLength = VerifyLength(value.Value); }
 		}
 
 		[XmlIgnore]
 		public IQualifiedDouble[] UserCoaxialLengths
 		{
-			get	{ return len_usr_candidates; }
+			get	{ return userLengthCandidates; }
 		}
 
 
@@ -107,20 +107,20 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		{
 			// Raw accessors used for serialization; unlike the interface setters they do not clamp
 			// negative lengths.
-			get	{ return len_hptrx; }
-			set	{ len_hptrx = value; }
+			get	{ return triaxialLength; }
+			set	{ triaxialLength = value; }
 		}
 
 		public double LenUserTrxIO
 		{
-			get	{ return len_usrtrx; }
-			set	{ len_usrtrx = value; }
+			get	{ return userTriaxialLength; }
+			set	{ userTriaxialLength = value; }
 		}
 		
 		public double LenUserCoaxIO
 		{
-			get	{ return len_usrcoax; }
-			set	{ len_usrcoax = value; }
+			get	{ return userCoaxialLength; }
+			set	{ userCoaxialLength = value; }
 		}
 
 		public string PathData
@@ -174,12 +174,12 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		{
 			// All three stored cable lengths are passed on every call; the library state comes
 			// from the last Setup.
-			CompensationLibraryWrapper.AgE5250A_CompenImpedance(freq,	len_hptrx, len_usrtrx, len_usrcoax, raw_r,	raw_i, out compen_r, out compen_i);
+			CompensationLibraryWrapper.AgE5250A_CompenImpedance(freq,	triaxialLength, userTriaxialLength, userCoaxialLength, raw_r,	raw_i, out compen_r, out compen_i);
 		}
 
 		public override void CompensateAdmittance(double freq, double raw_r, double raw_i, out double compen_r,	out double compen_i)
 		{
-			CompensationLibraryWrapper.AgE5250A_CompenAdmittance(freq, len_hptrx, len_usrtrx, len_usrcoax,  raw_r,raw_i,out compen_r, out compen_i);
+			CompensationLibraryWrapper.AgE5250A_CompenAdmittance(freq, triaxialLength, userTriaxialLength, userCoaxialLength,  raw_r,raw_i,out compen_r, out compen_i);
 		}
 
 		// Utilities

@@ -44,14 +44,14 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Intrinsics
             e5250aTable = null;
         }
 
-        public static void AgE5250A_CompenImpedance(double freq, double len_hptrx, double len_usrtrx, double len_usrcoax, double raw_r, double raw_i, out double compen_r, out double compen_i)
+        public static void AgE5250A_CompenImpedance(double freq, double triaxialLength, double userTriaxialLength, double userCoaxialLength, double raw_r, double raw_i, out double compen_r, out double compen_i)
         {
-            SubtractResidual(e5250aTable, freq, len_hptrx + len_usrtrx + len_usrcoax, raw_r, raw_i, out compen_r, out compen_i);
+            SubtractResidual(e5250aTable, freq, triaxialLength + userTriaxialLength + userCoaxialLength, raw_r, raw_i, out compen_r, out compen_i);
         }
 
-        public static void AgE5250A_CompenAdmittance(double freq, double len_hptrx, double len_usrtrx, double len_usrcoax, double raw_r, double raw_i, out double compen_r, out double compen_i)
+        public static void AgE5250A_CompenAdmittance(double freq, double triaxialLength, double userTriaxialLength, double userCoaxialLength, double raw_r, double raw_i, out double compen_r, out double compen_i)
         {
-            CompensateAdmittance(e5250aTable, freq, len_hptrx + len_usrtrx + len_usrcoax, raw_r, raw_i, out compen_r, out compen_i);
+            CompensateAdmittance(e5250aTable, freq, triaxialLength + userTriaxialLength + userCoaxialLength, raw_r, raw_i, out compen_r, out compen_i);
         }
 
         /// <summary>
