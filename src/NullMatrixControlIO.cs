@@ -10,7 +10,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
         private string modelName;
         private int outputPorts;
 
-        private string sBufferSimulation = "";
+        private string simulatedReply = "";
 
         public NullMatrixControlIO()
         {
@@ -53,25 +53,25 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
         {
         }
 
-        private void simulation(ICommand command)
+        private void Simulate(ICommand command)
         {
             // Casting to IAsciiCommand throws if the command does not implement it.
-            string sMnemonic = ((Generic.Intrinsics.IAsciiCommand)command).PeekMnemonic();
+            string mnemonic = ((Generic.Intrinsics.IAsciiCommand)command).PeekMnemonic();
 
-            if (sMnemonic.Contains("?"))
+            if (mnemonic.Contains("?"))
             {
                 // A query not listed below leaves the buffer as it was, so the previous answer is
                 // read again.
-                switch (sMnemonic)
+                switch (mnemonic)
                 {
                     case "*OPC?":
                         {
-                            sBufferSimulation = "0";
+                            simulatedReply = "0";
                             break;
                         }
                     case ":SYST:ERR?":
                         {
-                            sBufferSimulation = "0,No Error";
+                            simulatedReply = "0,No Error";
                             break;
                         }
                 }
@@ -80,7 +80,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             {
                 // Any command that is not a query clears the pending answer, so a later read
                 // returns an empty string.
-                sBufferSimulation = "";
+                simulatedReply = "";
             }
 
 
@@ -93,13 +93,13 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
         public void Write(ICommand command)
         {
             Verify.NotNull(command);
-            simulation(command);
+            Simulate(command);
         }
 
         public void Write(ICommand command, int timeout)
         {
             Verify.NotNull(command);
-            simulation(command);
+            Simulate(command);
         }
 
         #endregion
@@ -124,33 +124,33 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 
         public string ReadAsString()
         {
-            return sBufferSimulation;
+            return simulatedReply;
         }
 
         public string ReadAsString(int timeout)
         {
-            return sBufferSimulation;
+            return simulatedReply;
         }
 
         public string[] ReadCsvAsStringArray()
         {
             // An empty buffer splits into a single empty element, not an empty array.
-            return sBufferSimulation.Split(',');
+            return simulatedReply.Split(',');
         }
 
         public string[] ReadCsvAsStringArray(int timeout)
         {
-            return sBufferSimulation.Split(','); 
+            return simulatedReply.Split(','); 
         }
 
         public string[] ReadSsvAsStringArray()
         {
-            return sBufferSimulation.Split(' '); 
+            return simulatedReply.Split(' '); 
         }
 
         public string[] ReadSsvAsStringArray(int timeout)
         {
-            return sBufferSimulation.Split(' '); 
+            return simulatedReply.Split(' '); 
         }
 
         public byte[] ReadAsByteArray(int count)
