@@ -152,7 +152,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				// An unset address of zero is reported as 22, and 22 is also written back to the
 				// field.
 				if (gpibAddress == 0) gpibAddress = 22;
-				return new QualifiedDouble( (double)gpibAddress );
+				return new QualifiedDouble( gpibAddress );
 			}
 			set
 			{
@@ -171,7 +171,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				IQualifiedDouble[] candidates = new IQualifiedDouble[30];
 					for(int i = 0; i < candidates.Length; ++i)
 					{
-						candidates[i] = new QualifiedDouble((double)i + 1);
+						candidates[i] = new QualifiedDouble(i + 1);
 					}
 				return candidates;
 			}
@@ -547,7 +547,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 				// mcio is replaced only after identification and preset succeed; a failure before
 				// this keeps the previous IO.
 				mcio = qmcio;
-				((IMatrixControlIO)qmcio).Reset();
+				qmcio.Reset();
 			}
 			catch(Exception e)
 			{       

@@ -156,8 +156,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
         public byte[] ReadAsByteArray(int count)
         {
             ThrowForNotSupported();
-            byte[] x = new byte[1];
-            return x;
+            return new byte[1];
         }
 
         public byte[] ReadAsByteArray(int count, int timeout)
