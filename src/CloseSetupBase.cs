@@ -65,7 +65,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             }
         }
         /// <summary>
-        /// Never called in the shown code.
+        /// Nothing calls it.
         /// </summary>
         private void AssertSingleConnectRule(ISwmInputDescriptorSet inputs)
         {
