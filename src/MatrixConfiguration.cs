@@ -68,7 +68,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		public delegate void SaveGpibAddress(int address);
         private delegate void SaveProfile();
 
-		private QueryResourceSet queryResourceSet = new QueryResourceSet(Fallback);
+		private QueryResourceSet queryResourceSet = new QueryResourceSet(FallbackQueryResourceSet);
 		private QueryResourceMap queryResourceMap = new QueryResourceMap(FallbackGetResourceMap);
 		private QueryCmuCompensation queryCmuCompensation =
 			new QueryCmuCompensation(FallbackQueryCmuCompensation);
@@ -426,7 +426,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
 		{
 			this.queryResourceSet = (value != null ? 
 				value : 
-				new QueryResourceSet(Fallback) );
+				new QueryResourceSet(FallbackQueryResourceSet) );
 		}
 
 		public void SetQueryResourceMap(QueryResourceMap value)
@@ -584,7 +584,7 @@ namespace Agilent.B1500.Instrumentation.Models.DalroVik.Primitives
             }
 		}
 
-		private static Generic.Primitives.ServiceInterface.IResourceDescriptorSet Fallback()
+		private static Generic.Primitives.ServiceInterface.IResourceDescriptorSet FallbackQueryResourceSet()
 		{
 			return new Generic.Primitives.ServiceInterface.ResourceDescriptorSet();
 		}
